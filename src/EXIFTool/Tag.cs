@@ -8,12 +8,12 @@ namespace EXIFDateChanger.EXIFTool
     {
         public string TagID;
         public string TagName;
-        private string tagValue;
+        private string tagValue = "";
         public TagType tagType;
         public bool Enabled = false;
         /// <summary>
-        /// Empty means unused; any other text is emitted exactly as given and replaces normal
-        /// rendering.
+        /// Empty means unused; any other text is emitted as given, with ToString's trailing space,
+        /// and replaces normal rendering.
         /// </summary>
         public string OverrideValue = "";
 
@@ -71,7 +71,7 @@ namespace EXIFDateChanger.EXIFTool
         public override string ToString()
         {
             // OverrideValue wins over both switch and value rendering, even when Enabled is false.
-            if (OverrideValue != "") return OverrideValue;
+            if (OverrideValue != "") return OverrideValue + " ";
             if (tagType == TagType.tagSwitch)
             {
                 return (Enabled) ? "-" + TagID + " " : "";

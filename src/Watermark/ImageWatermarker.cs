@@ -158,14 +158,14 @@ namespace EXIFDateChanger.Watermark
                     textBuilder.StringFormat = new StringFormat { LineAlignment = StringAlignment.Near, Alignment = StringAlignment.Far };
                     return new Point(imageFile.Width - options.Padding, options.Padding);
                 case WatermarkLocation.CenterLeft:
-                    textBuilder.StringFormat = new StringFormat { LineAlignment = StringAlignment.Near, Alignment = StringAlignment.Center };
+                    textBuilder.StringFormat = new StringFormat { LineAlignment = StringAlignment.Center, Alignment = StringAlignment.Near };
                     halfHeight = Convert.ToInt32(imageFile.Height / 2);
                     return new Point(options.Padding, halfHeight);
                 case WatermarkLocation.Center:
                     textBuilder.StringFormat = new StringFormat { LineAlignment = StringAlignment.Center, Alignment = StringAlignment.Center };
                     return new Point(imageFile.Width / 2, imageFile.Height / 2);
                 case WatermarkLocation.CenterRight:
-                    textBuilder.StringFormat = new StringFormat { LineAlignment = StringAlignment.Far, Alignment = StringAlignment.Center };
+                    textBuilder.StringFormat = new StringFormat { LineAlignment = StringAlignment.Center, Alignment = StringAlignment.Far };
                     halfHeight = Convert.ToInt32(imageFile.Height / 2);
                     return new Point(imageFile.Width - options.Padding, halfHeight);
                 case WatermarkLocation.BottomLeft:
