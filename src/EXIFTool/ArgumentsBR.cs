@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace EXIFDateChanger.EXIFTool
 {
@@ -203,11 +204,11 @@ namespace EXIFDateChanger.EXIFTool
         {
             set
             {
-                // An empty string disables the model filter instead of matching an empty model;
-                // the Video filter is left untouched in this case.
+                // An empty string disables the model filter instead of matching an empty model.
                 if (value == "")
                 {
                     TagBuilder[FileTypeValid.Valid].getTagByName("if-model").ClearValues();
+                    TagBuilder[FileTypeValid.Video].getTagByName("if-model").ClearValues();
                     return;
                 }
                 // "NONE" is the way to ask for files whose model is empty, since "" already means
@@ -272,7 +273,7 @@ namespace EXIFDateChanger.EXIFTool
                     var dt = (System.DateTime)value;
                     // Colon-separated date, for example 2020:01:02, compared as text against each
                     // file type's own creation date tag.
-                    string datevalue = dt.ToString("yyyy:MM:dd");
+                    string datevalue = dt.ToString("yyyy:MM:dd", CultureInfo.InvariantCulture);
                     TagBuilder[FileTypeValid.Valid].getTagByName("if-datege").TagValue = "$CreateDate ge '" + datevalue + "'";
                     // Other files have no embedded date, so the file system creation date is
                     // compared.
@@ -346,8 +347,8 @@ namespace EXIFDateChanger.EXIFTool
             // is not sent along with the new one.
             ClearDateValues();
             // For example 2 Jan 2020 10:10:10 becomes "2020:01:02 10:10:10"; HH gives 24-hour
-            // time.
-            var date = datetime.ToString("yyyy:MM:dd ") + datetime.ToString("HH:mm:ss");
+            // time, and the invariant culture keeps the colons and the Gregorian year.
+            var date = datetime.ToString("yyyy:MM:dd ", CultureInfo.InvariantCulture) + datetime.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
             TagBuilder[FileTypeValid.Other].getTagByName("FileCreateDate=").TagValue = date;
             TagBuilder[FileTypeValid.Valid].getTagByName("AllDates=").TagValue = date;
             TagBuilder[FileTypeValid.Valid].getTagByName("DateTimeDigitized=").TagValue = date;

@@ -125,7 +125,7 @@ namespace EXIFDateChanger.EXIFTool
             if (TagValue != "")
             {
                 if (TagID.EndsWith("="))
-                    return "-" + TagID + ExifUtils.QuoteString(TagValue);
+                    return "-" + TagID + TagValue;
                 else
                     return "-" + TagID + "\n" + TagValue;
             }

@@ -79,6 +79,7 @@ namespace ldr
             {
                 resourceKeys.Add(enumerator.Key, enumerator.Value);
             }
+            resourceSet.Close();
             if (resourceKeys.Count == 0)
             {
                 return;

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using EXIFDateChanger.EXIFTool;
 using Xunit;
 
@@ -15,6 +17,25 @@ namespace EXIFDateChanger.Tests
                 .SelectMany(arg => arg.Split('\n')).ToArray();
         }
 
+        /// <summary>
+        /// Runs a step under a culture whose time separator is a dot, as some cultures have.
+        /// </summary>
+        private static void WithDotTimeSeparator(Action step)
+        {
+            CultureInfo previous = Thread.CurrentThread.CurrentCulture;
+            CultureInfo culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            culture.DateTimeFormat.TimeSeparator = ".";
+            Thread.CurrentThread.CurrentCulture = culture;
+            try
+            {
+                step();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = previous;
+            }
+        }
+
         [Fact]
         public void FreshBuilderRendersNothingAndSetFixedDateReachesEachFileTypesDates()
         {
@@ -25,9 +46,9 @@ namespace EXIFDateChanger.Tests
                 Assert.Empty(Args(arguments, fileType));
             }
 
-            arguments.SetFixedDate(new DateTime(2020, 1, 2, 10, 10, 10), FileTypeValid.Valid);
-            const string date = "\"2020:01:02 10:10:10\"";
-            Assert.Equal("-DateTimeDigitized=" + date + " -AllDates=" + date + " ", arguments.TagBuilder[FileTypeValid.Valid].ToString());
+            WithDotTimeSeparator(() => arguments.SetFixedDate(new DateTime(2020, 1, 2, 10, 10, 10), FileTypeValid.Valid));
+            const string date = "2020:01:02 10:10:10";
+            Assert.Equal("-DateTimeDigitized=\"" + date + "\" -AllDates=\"" + date + "\" ", arguments.TagBuilder[FileTypeValid.Valid].ToString());
             Assert.Equal(new[] { "-FileCreateDate=" + date }, Args(arguments, FileTypeValid.Other));
             Assert.Equal(new[] { "-AllDates=" + date, "-quicktime:createdate=" + date, "-quicktime:MediaCreateDate=" + date, "-quicktime:MediaModifyDate=" + date },
                 Args(arguments, FileTypeValid.Video));
@@ -56,8 +77,9 @@ namespace EXIFDateChanger.Tests
             Assert.Equal(new[] { "-if", "$Model eq ''" }, Args(arguments, FileTypeValid.Valid));
             arguments.ModelFilter = "";
             Assert.Empty(Args(arguments, FileTypeValid.Valid));
+            Assert.Empty(Args(arguments, FileTypeValid.Video));
 
-            arguments.DateGreaterThanFilter = new DateTime(2020, 1, 2);
+            WithDotTimeSeparator(() => arguments.DateGreaterThanFilter = new DateTime(2020, 1, 2));
             Assert.Equal(new[] { "-if", "$CreateDate ge '2020:01:02'" }, Args(arguments, FileTypeValid.Valid));
             Assert.Equal(new[] { "-if", "$FileCreateDate ge '2020:01:02'" }, Args(arguments, FileTypeValid.Other));
             Assert.Contains("$quicktime:createdate ge '2020:01:02'", Args(arguments, FileTypeValid.Video));

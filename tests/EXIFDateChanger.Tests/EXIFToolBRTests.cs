@@ -126,11 +126,15 @@ namespace EXIFDateChanger.Tests
 
             DateNotFoundException error = Assert.Throws<DateNotFoundException>(() => exifTool.GetDateTimeFromImage(path, FileTypeValid.Valid));
             Assert.Equal(path, error.FileName);
-            Assert.Null(exifTool.GetDateTimeFromImage(files.Jpeg("b.jpg"), FileTypeValid.Valid));
+            string noDate = files.Jpeg("b.jpg");
+            Assert.Null(exifTool.GetDateTimeFromImage(noDate, FileTypeValid.Valid));
 
-            exifTool.Arguments.SetFixedDate(new DateTime(2000, 1, 1), FileTypeValid.Valid);
-            new ImageDateTimeAdjustmentDateShift(TimeSpan.FromHours(1)).AdjustedDateTime(exifTool, new FileInfo(path), FileTypeValid.Valid);
-            Assert.Equal("", exifTool.Arguments.TagBuilder[FileTypeValid.Valid].ToString());
+            foreach (string file in new[] { path, noDate })
+            {
+                exifTool.Arguments.SetFixedDate(new DateTime(2000, 1, 1), FileTypeValid.Valid);
+                new ImageDateTimeAdjustmentDateShift(TimeSpan.FromHours(1)).AdjustedDateTime(exifTool, new FileInfo(file), FileTypeValid.Valid);
+                Assert.Equal("", exifTool.Arguments.TagBuilder[FileTypeValid.Valid].ToString());
+            }
         }
     }
 }

@@ -60,12 +60,14 @@ namespace EXIFDateChanger.Tests
         }
 
         [Fact]
-        public void CenterLeftCaptionStartsInsideTheLeftEdgeAndStraddlesTheMiddle()
+        public void CenterCaptionsStayInsideTheirEdgeAndStraddleTheMiddle()
         {
-            Rectangle change = WatermarkAndFindChange(new WatermarkOptions { Location = WatermarkLocation.CenterLeft }, "Hello CenterLeft");
+            Rectangle left = WatermarkAndFindChange(new WatermarkOptions { Location = WatermarkLocation.CenterLeft }, "Hello CenterLeft");
+            Rectangle right = WatermarkAndFindChange(new WatermarkOptions { Location = WatermarkLocation.CenterRight }, "Hello CenterRight");
 
-            Assert.True(change.Left > 0 && change.Left < 20 && change.Right < 320, change.ToString());
-            Assert.True(change.Top < 240 && change.Bottom > 240, change.ToString());
+            Assert.True(left.Left > 0 && left.Left < 20 && left.Right < 320, left.ToString());
+            Assert.True(right.Right < 640 && right.Right > 620 && right.Left > 320, right.ToString());
+            Assert.All(new[] { left, right }, change => Assert.True(change.Top < 240 && change.Bottom > 240, change.ToString()));
         }
 
         [Fact]

@@ -18,14 +18,17 @@ namespace EXIFDateChanger.EXIFTool.Adjustment
         {
             try
             {
-                // A null result leaves the date arguments unchanged, while a DateNotFoundException
-                // clears them.
+                // A null result and a DateNotFoundException both clear the date arguments.
                 DateTime? ImageTime = exifToolBr.GetDateTimeFromImage(fileInfo.FullName, fileType);
                 if (ImageTime != null)
                 {
                     // A negative TimeSpan moves the date earlier.
                     ImageTime = ImageTime.Value.Add(this.timeSpan);
                     exifToolBr.Arguments.SetFixedDate(ImageTime.Value, fileType);
+                }
+                else
+                {
+                    exifToolBr.Arguments.ClearDateValues();
                 }
             }
             catch (DateNotFoundException)
