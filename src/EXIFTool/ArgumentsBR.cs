@@ -348,7 +348,7 @@ namespace EXIFDateChanger.EXIFTool
             ClearDateValues();
             // For example 2 Jan 2020 10:10:10 becomes "2020:01:02 10:10:10"; HH gives 24-hour
             // time, and the invariant culture keeps the colons and the Gregorian year.
-            var date = datetime.ToString("yyyy:MM:dd ", CultureInfo.InvariantCulture) + datetime.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
+            var date = datetime.ToString("yyyy:MM:dd HH:mm:ss", CultureInfo.InvariantCulture);
             TagBuilder[FileTypeValid.Other].getTagByName("FileCreateDate=").TagValue = date;
             TagBuilder[FileTypeValid.Valid].getTagByName("AllDates=").TagValue = date;
             TagBuilder[FileTypeValid.Valid].getTagByName("DateTimeDigitized=").TagValue = date;
