@@ -270,10 +270,9 @@ namespace EXIFDateChanger.EXIFTool
                 }
                 else
                 {
-                    var dt = (System.DateTime)value;
                     // Colon-separated date, for example 2020:01:02, compared as text against each
                     // file type's own creation date tag.
-                    string datevalue = dt.ToString("yyyy:MM:dd", CultureInfo.InvariantCulture);
+                    string datevalue = value.Value.ToString("yyyy:MM:dd", CultureInfo.InvariantCulture);
                     TagBuilder[FileTypeValid.Valid].getTagByName("if-datege").TagValue = "$CreateDate ge '" + datevalue + "'";
                     // Other files have no embedded date, so the file system creation date is
                     // compared.

@@ -98,7 +98,7 @@ namespace EXIFDateChanger.Watermark
                     SizeF stringSize = graph.MeasureString(textBuilder.GetText(), font);
                     // Measured width per point of font size; dividing the target width by it gives
                     // the point size that fits, assuming width grows linearly with size.
-                    float widthRatio = (float) (stringSize.Width/(font.SizeInPoints));
+                    float widthRatio = stringSize.Width/font.SizeInPoints;
 
                     int widthFontSize = Convert.ToInt32(desiredWidth/widthRatio);
 
@@ -145,7 +145,6 @@ namespace EXIFDateChanger.Watermark
         /// </summary>
         public Point TextPosition(WatermarkTextBuilder textBuilder, Image imageFile, SizeF stringFontSize)
         {
-            int halfHeight;
             switch (options.Location)
             {
                 case WatermarkLocation.TopLeft:
@@ -159,15 +158,13 @@ namespace EXIFDateChanger.Watermark
                     return new Point(imageFile.Width - options.Padding, options.Padding);
                 case WatermarkLocation.CenterLeft:
                     textBuilder.StringFormat = new StringFormat { LineAlignment = StringAlignment.Center, Alignment = StringAlignment.Near };
-                    halfHeight = Convert.ToInt32(imageFile.Height / 2);
-                    return new Point(options.Padding, halfHeight);
+                    return new Point(options.Padding, imageFile.Height / 2);
                 case WatermarkLocation.Center:
                     textBuilder.StringFormat = new StringFormat { LineAlignment = StringAlignment.Center, Alignment = StringAlignment.Center };
                     return new Point(imageFile.Width / 2, imageFile.Height / 2);
                 case WatermarkLocation.CenterRight:
                     textBuilder.StringFormat = new StringFormat { LineAlignment = StringAlignment.Center, Alignment = StringAlignment.Far };
-                    halfHeight = Convert.ToInt32(imageFile.Height / 2);
-                    return new Point(imageFile.Width - options.Padding, halfHeight);
+                    return new Point(imageFile.Width - options.Padding, imageFile.Height / 2);
                 case WatermarkLocation.BottomLeft:
                     textBuilder.StringFormat = new StringFormat { LineAlignment = StringAlignment.Far, Alignment = StringAlignment.Near };
                     return new Point(options.Padding, imageFile.Height - options.Padding);
@@ -249,7 +246,7 @@ namespace EXIFDateChanger.Watermark
                 // Example: a 3000 px wide image gives a width target of 2700 px.
                 double desiredWidth = imageFile.Width*0.9; // Watermark Width 90% of image
                 SizeF stringSize = graph.MeasureString(textBuilder.GetText(), font);
-                float widthRatio = (float) (stringSize.Width/(font.SizeInPoints));
+                float widthRatio = stringSize.Width/font.SizeInPoints;
                 double widthFontSize = (desiredWidth/(widthRatio));
 
                 double desiredHeight = CalcDesiredHeight(imageFile);
@@ -257,7 +254,7 @@ namespace EXIFDateChanger.Watermark
                 // Ratio of measured line height to font height in pixels, used to scale the height
                 // target back to a point size; for the Small setting on a 2000 px tall photo the
                 // target is 50 px.
-                float heightRatio = (float) (stringSize.Height/font.Height);
+                float heightRatio = stringSize.Height/font.Height;
                 double heightFontSize = (desiredHeight/(heightRatio));
 
                 // A zero or negative size (for example from an empty caption making the ratio
@@ -334,11 +331,11 @@ namespace EXIFDateChanger.Watermark
                 // Orientation (these are for Exif images, which is what you have) 
                 if (propItem.Id == 0x112)
                 {
-                    if (Convert.ToInt32(propItem.Value[0]) == 6)
+                    if (propItem.Value[0] == 6)
                     {
                         rotation = 270;
                     }
-                    if (Convert.ToInt32(propItem.Value[0]) == 8)
+                    if (propItem.Value[0] == 8)
                     {
                         rotation = 90;
                     }
@@ -409,7 +406,7 @@ namespace EXIFDateChanger.Watermark
         {
             // The Font is stored as an invariant-culture string, because Font itself is marked
             // XmlIgnore and is not XML-serialized.
-            get { return (string) System.ComponentModel.TypeDescriptor.GetConverter(typeof(Font)).ConvertToInvariantString(Font); }
+            get { return System.ComponentModel.TypeDescriptor.GetConverter(typeof(Font)).ConvertToInvariantString(Font); }
             set { Font = System.ComponentModel.TypeDescriptor.GetConverter(typeof(Font)).ConvertFromInvariantString(value) as Font; }
         }
 
