@@ -264,7 +264,7 @@ namespace EXIFDateChanger.Watermark
 
                 SizeF desiredSize = graph.MeasureString(textBuilder.GetText(), desiredFont);
 
-                if (desiredSize.Width > imageFile.Width * 0.9)
+                if (desiredSize.Width > desiredWidth)
                 {
                     desiredFont = new Font(font.Name, (float) widthFontSize);
                 }
@@ -360,9 +360,6 @@ namespace EXIFDateChanger.Watermark
         /// <summary>Write JPEG compression quality using dot Net framework system object</summary>     
         private void SaveJpeg(string path, Image img, long quality)
         {
-            Encoder enc = Encoder.Quality;
-            EncoderParameter quality1 = new EncoderParameter(enc, quality);
-
             // Find the correct image codec
             ImageCodecInfo codec = getEncoderInfo("image/jpeg");
 
@@ -374,7 +371,7 @@ namespace EXIFDateChanger.Watermark
             }
 
             // Quality goes from 0 to 100; JpgQuality defaults to 100.
-            EncoderParameters parms = new EncoderParameters(1) { Param = { [0] = quality1 } };
+            EncoderParameters parms = new EncoderParameters(1) { Param = { [0] = new EncoderParameter(Encoder.Quality, quality) } };
 
 
             img.Save(path, codec, parms);
