@@ -80,16 +80,16 @@ namespace EXIFDateChanger.Watermark
         /// </summary>
         private void ProcessImageAsNew(WatermarkTextBuilder textBuilder, int rotation, string newFilename, Image imageFile)
         {
-            using (Bitmap bmp1 = new Bitmap(imageFile.Width, imageFile.Height))
+            using (Bitmap bitmap = new Bitmap(imageFile.Width, imageFile.Height))
             {
                 foreach (PropertyItem propItem in imageFile.PropertyItems)
                 {
-                    bmp1.SetPropertyItem(propItem);
+                    bitmap.SetPropertyItem(propItem);
                 }
 
-                using (Graphics graph = Graphics.FromImage(bmp1))
+                using (Graphics graph = Graphics.FromImage(bitmap))
                 {
-                    graph.DrawImage(imageFile, new Rectangle(0, 0, bmp1.Width, bmp1.Height), 0, 0, bmp1.Width, bmp1.Height, GraphicsUnit.Pixel);
+                    graph.DrawImage(imageFile, new Rectangle(0, 0, bitmap.Width, bitmap.Height), 0, 0, bitmap.Width, bitmap.Height, GraphicsUnit.Pixel);
 
                     Font font = options.Font;
                     // This path sizes the text to 35% of the image width and ignores the FontSize
@@ -135,7 +135,7 @@ namespace EXIFDateChanger.Watermark
                         graph.ResetTransform();
                     }
                 }
-                SaveJpeg(newFilename, bmp1, JpgQuality);
+                SaveJpeg(newFilename, bitmap, JpgQuality);
             }
         }
 

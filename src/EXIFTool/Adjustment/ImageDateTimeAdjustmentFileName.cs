@@ -16,8 +16,8 @@ namespace EXIFDateChanger.EXIFTool.Adjustment
             if (System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern.ToUpper()[0] == 'D') 
                 mode = DateTimeRoutines.DateTimeFormat.EU;
             // If no date is found in the name, the arguments are not touched.
-            if (DateTimeRoutines.TryParseDateOrTime(fileInfo.Name, mode, out var yourDate))
-                exifToolBr.Arguments.SetFixedDate(yourDate,fileType);
+            if (DateTimeRoutines.TryParseDateOrTime(fileInfo.Name, mode, out var fileNameDate))
+                exifToolBr.Arguments.SetFixedDate(fileNameDate,fileType);
         }
 
         public override string Description

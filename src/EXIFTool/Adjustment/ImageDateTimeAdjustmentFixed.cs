@@ -16,10 +16,10 @@ namespace EXIFDateChanger.EXIFTool.Adjustment
 
         private readonly bool adjustDateOnly;
         
-        public ImageDateTimeAdjustmentFixed(DateTime fixedDateTime, bool adjustDateOnly,TimeSpan incremementEachImageBy)
+        public ImageDateTimeAdjustmentFixed(DateTime fixedDateTime, bool adjustDateOnly,TimeSpan incrementEachImageBy)
         {
             this.fixedDateTime = fixedDateTime;
-            this.incrementEachImageBy = incremementEachImageBy;
+            this.incrementEachImageBy = incrementEachImageBy;
             this.adjustDateOnly = adjustDateOnly;
         }
 
